@@ -20,10 +20,10 @@ namespace ExcelDataReader
                 do
                 {
                     DataTable table = new DataTable(reader.Name);
+                    for (int i = 0; i < reader.FieldCount; i++)
+                        table.Columns.Add(null, typeof(object));
                     while (reader.Read())
                     {
-                        while (table.Columns.Count < reader.FieldCount)
-                            table.Columns.Add(null, typeof(object));
                         object[] cells = new object[reader.FieldCount];
                         for (int i = 0; i < cells.Length; i++)
                             cells[i] = reader.GetValue(i) ?? DBNull.Value;
