@@ -67,9 +67,8 @@ namespace Excel2TextConvertor
                                 // ASCIIEncoding turns characters outside ASCII into '?'.
                                 ASCIIEncoding ascii = new ASCIIEncoding();
                                 String dummy1 = "";
-                                // Only cells whose type is exactly string keep their text;
-                                // numbers, dates and other types still take a slot but are written
-                                // as an empty field.
+                                // Strings keep their text; numbers, dates and other types are
+                                // written as their text too, and an empty cell as an empty field.
                                 if (items.GetType() == dummy1.GetType())
                                 {
                                     // Each kept field is followed by a comma, so with MaxCols 2
@@ -79,7 +78,7 @@ namespace Excel2TextConvertor
                                 }
                                 else
                                 {
-                                    byte[] stringBytes = ascii.GetBytes(",");
+                                    byte[] stringBytes = ascii.GetBytes(items + ",");
                                     outputFile.Write(stringBytes, 0, stringBytes.Length);
                                 }
                             }

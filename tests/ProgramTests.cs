@@ -47,7 +47,7 @@ namespace Excel2TextConvertor.Tests
         {
             Run("3", sample, "converted.txt");
 
-            Assert.Equal("Name,Qty,City,\nApple,,Z?rich,\n\n", File.ReadAllText("converted.txt"));
+            Assert.Equal("Name,Qty,City,\nApple,5,Z?rich,\n\n", File.ReadAllText("converted.txt"));
         }
 
         [Fact]
