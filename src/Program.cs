@@ -66,10 +66,9 @@ namespace Excel2TextConvertor
                             {
                                 // ASCIIEncoding turns characters outside ASCII into '?'.
                                 ASCIIEncoding ascii = new ASCIIEncoding();
-                                String dummy1 = "";
                                 // Strings keep their text; numbers, dates and other types are
                                 // written as their text too, and an empty cell as an empty field.
-                                if (items.GetType() == dummy1.GetType())
+                                if (items.GetType() == typeof(string))
                                 {
                                     // Each kept field is followed by a comma, so with MaxCols 2
                                     // and cells "a","b","c" the line becomes "a,b,".
