@@ -47,20 +47,20 @@ namespace Excel2TextConvertor
                 return;
             }
 
-            ExcelDataReader.ExcelDataReader read = new ExcelDataReader.ExcelDataReader(inputfile);
+            ExcelDataReader.ExcelDataReader reader = new ExcelDataReader.ExcelDataReader(inputfile);
             inputfile.Close();
 
-            foreach (DataTable table in read.WorkbookData.Tables)
+            foreach (DataTable table in reader.WorkbookData.Tables)
             {
    
-                foreach (DataRow rows in table.Rows)
+                foreach (DataRow row in table.Rows)
                 {
                     int currentColCount = 0;
-                    foreach (var items in rows.ItemArray)
+                    foreach (var cell in row.ItemArray)
                     {
                         // Null cells write nothing, not even a comma, yet they still count toward
-                        // MaxCols because the counter advances for every item.
-                        if (items != null && currentColCount < MaxCols)
+                        // MaxCols because the counter advances for every cell.
+                        if (cell != null && currentColCount < MaxCols)
                         {
                             if (outputFile != null)
                             {
@@ -68,21 +68,21 @@ namespace Excel2TextConvertor
                                 ASCIIEncoding ascii = new ASCIIEncoding();
                                 // Strings keep their text; numbers, dates and other types are
                                 // written as their text too, and an empty cell as an empty field.
-                                if (items.GetType() == typeof(string))
+                                if (cell.GetType() == typeof(string))
                                 {
                                     // Each kept field is followed by a comma, so with MaxCols 2
                                     // and cells "a","b","c" the line becomes "a,b,".
-                                    byte[] stringBytes = ascii.GetBytes(items + ",");
+                                    byte[] stringBytes = ascii.GetBytes(cell + ",");
                                     outputFile.Write(stringBytes, 0, stringBytes.Length);
                                 }
                                 else
                                 {
-                                    byte[] stringBytes = ascii.GetBytes(items + ",");
+                                    byte[] stringBytes = ascii.GetBytes(cell + ",");
                                     outputFile.Write(stringBytes, 0, stringBytes.Length);
                                 }
                             }
                             else
-                                Console.Write(items + ",");
+                                Console.Write(cell + ",");
                         }
                         currentColCount++;
                     }
